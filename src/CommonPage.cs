@@ -23,16 +23,10 @@ using Autodesk.Inventor.InvAIRLookResources;
 using Autodesk.Inventor.InvAIRLookContent.TabManagement;
 using Autodesk.Inventor.Util;
 using Autodesk.Inventor.InvIPC;
-using Monitor = Autodesk.Windows.Monitor;
 using System.Diagnostics;
-using Autodesk.Net;
-using Autodesk.Inventor.InvAIRLookResources.OR_Prompt;
 using Autodesk.Private.Windows.ToolBars;
 using Autodesk.Inventor.InvAIRLookContent.macro;
 using Autodesk.UIModel;
-using Autodesk.InvSettingsMigratorUI.ViewModel;
-using Autodesk.InvSettingsMigratorUI;
-using Autodesk.InfoCenter.TrayIcon;
 using Autodesk.Inventor.InvAIRLookContent.AppMenu;
 
 namespace Autodesk.Inventor.InvAIRLookContent
@@ -3121,7 +3115,7 @@ namespace Autodesk.Inventor.InvAIRLookContent
             ComponentManager.CurrentTheme.ApplicationMenu.TextBoxBackground = InvTheme.Current.ApplicationMenuTextBoxBackgroundColor;
             ComponentManager.CurrentTheme.ApplicationMenu.TextBoxBorderRollOver = InvTheme.Current.ApplicationMenuTextBoxBorderRollOverColor;
             ComponentManager.CurrentTheme.ApplicationMenu.TextBoxBorderFocused = InvTheme.Current.ApplicationMenuTextBoxBorderFocusedColor;
-            ComponentManager.CurrentTheme.ApplicationMenu.TextBoxBackground = InvTheme.Current.ApplicationMenuTextBoxButtonBackgroundColor;
+            ComponentManager.CurrentTheme.ApplicationMenu.TextBoxButtonBackground = InvTheme.Current.ApplicationMenuTextBoxButtonBackgroundColor;
             ComponentManager.CurrentTheme.ApplicationMenu.TextBoxButtonBackgroundRollOver = InvTheme.Current.ApplicationMenuTextBoxButtonBackgroundRollOverColor;
             ComponentManager.CurrentTheme.ApplicationMenu.TextBoxButtonBackgroundPressed = InvTheme.Current.ApplicationMenuTextBoxButtonBackgroundPressedColor;
             ComponentManager.CurrentTheme.ApplicationMenu.SearchBorder = InvTheme.Current.ApplicationMenuSearchBorderColor;
