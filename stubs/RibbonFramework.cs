@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
+using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
@@ -136,6 +137,12 @@ namespace Autodesk.Windows
         public RibbonControl()
         {
             Tabs = new RibbonTabCollection(this);
+
+            // A plain surface, so that the ribbon can be right-clicked; drawing the ribbon is the host's.
+            FrameworkElementFactory surface = new FrameworkElementFactory(typeof(Border));
+            surface.SetValue(Border.BackgroundProperty, new TemplateBindingExtension(BackgroundProperty));
+            Template = new ControlTemplate(typeof(RibbonControl)) { VisualTree = surface };
+            Background = SystemColors.ControlBrush;
         }
 
         public event PropertyChangedEventHandler PropertyChanged;
