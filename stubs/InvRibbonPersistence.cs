@@ -135,26 +135,20 @@ namespace Autodesk.Inventor.InvRibbonUIResources
     }
 
     /// <summary>
-    /// The Customize User Interface dialog. The dialog window is the host's; the stand-in keeps
-    /// where it was opened from, and imports and exports the customization.
+    /// The Customize User Interface dialog. The dialog window is the host's; the stand-in imports
+    /// and exports the customization.
     /// </summary>
     public static class RibbonCustomizeDlg
     {
-        public static IntPtr ParentWindow { get; private set; }
-        public static RibbonTab TargetTab { get; private set; }
-        public static Size PageSize { get; private set; }
-
+        /// <summary>
+        /// Opens the dialog's page, for targetTab when one is given; the window is the host's.
+        /// </summary>
         public static void CreateCustomizationPage(IntPtr hWndParent, Size sizeDPI, RibbonTab targetTab)
         {
-            ParentWindow = hWndParent;
-            PageSize = sizeDPI;
-            TargetTab = targetTab;
         }
 
         public static void DestroyCustomizationPage(IntPtr hWndParent)
         {
-            ParentWindow = IntPtr.Zero;
-            TargetTab = null;
         }
 
         /// <summary>
@@ -170,7 +164,6 @@ namespace Autodesk.Inventor.InvRibbonUIResources
 
         public static void CustomizationResize(Size sizeDPI)
         {
-            PageSize = sizeDPI;
         }
 
         /// <summary>

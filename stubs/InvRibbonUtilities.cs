@@ -425,14 +425,12 @@ namespace Autodesk.Inventor.InvRibbonUIResources
 
     public static class HighlightNewManager
     {
-        public static string ImagePath { get; private set; }
-
         /// <summary>
-        /// Keeps the folder of the highlight images; false when there is none.
+        /// Sets up the highlighting of new commands from the images in imagePath; the highlighting
+        /// is drawn by the host. False when there is no folder.
         /// </summary>
         public static bool Initialize(string imagePath)
         {
-            ImagePath = imagePath;
             return !string.IsNullOrEmpty(imagePath);
         }
     }

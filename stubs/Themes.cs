@@ -1,4 +1,4 @@
-// Stand-in for the host's theme and visual-tree helpers (Autodesk.Internal.Windows): a theme is the
+// Stand-in for the host's themes and tree helpers (Autodesk.Internal.Windows): a theme is the
 // set of brushes and images the ribbon, the toolbars and the application menu are drawn with. The
 // host's framework draws with them; here they keep what is set.
 using System;
