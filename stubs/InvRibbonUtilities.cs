@@ -354,7 +354,14 @@ namespace Autodesk.Inventor.InvRibbonUIResources
     /// </summary>
     public class BridgeCommandHandler : ICommand
     {
-        public event EventHandler CanExecuteChanged;
+        /// <summary>
+        /// The stand-in's commands can always run, so this never changes.
+        /// </summary>
+        public event EventHandler CanExecuteChanged
+        {
+            add { }
+            remove { }
+        }
 
         public virtual bool CanExecute(object parameter)
         {
