@@ -16,7 +16,6 @@ namespace Autodesk.Inventor.InvRibbonUIResources
 
         public static bool DebugToolTips { get; set; }
         public static bool ShowUITestingOptions { get; set; }
-        public static RibbonDockState DockState { get; private set; }
 
         public static void UseColorIcons(bool bUseColorIcons)
         {
@@ -33,9 +32,11 @@ namespace Autodesk.Inventor.InvRibbonUIResources
             DockRibbon((RibbonDock)position, false);
         }
 
+        /// <summary>
+        /// The ribbon's docked or floating window is the host's.
+        /// </summary>
         public static void SetRibbonDockState(RibbonDockState state)
         {
-            DockState = state;
         }
 
         /// <summary>
@@ -190,7 +191,6 @@ namespace Autodesk.Inventor.InvRibbonUIResources
     public class InvFlowRibbonComboBox : RibbonItem
     {
         public RibbonItemCollection Items { get; } = new RibbonItemCollection();
-        public int SelectedIndex { get; private set; } = -1;
 
         /// <summary>
         /// The internal name of the combo's command: its id.
@@ -200,9 +200,11 @@ namespace Autodesk.Inventor.InvRibbonUIResources
             get { return Id; }
         }
 
+        /// <summary>
+        /// The combo box's selection is shown by the host.
+        /// </summary>
         public void SetCurSel(int index)
         {
-            SelectedIndex = index;
         }
     }
 

@@ -129,9 +129,6 @@ namespace Autodesk.Inventor.InvRibbonUIResources
         private static readonly Dictionary<string, QATSource> s_sources = new Dictionary<string, QATSource>();
 
         public static QATPersistentSource QATPersistentSource { get; } = new QATPersistentSource();
-        public static string CurrentRibbon { get; private set; }
-        public static Tuple<string, int>[] UndoStack { get; private set; }
-        public static Tuple<string, int>[] RedoStack { get; private set; }
 
         public static QATSource GetQatSource(string ribbonId)
         {
@@ -143,12 +140,11 @@ namespace Autodesk.Inventor.InvRibbonUIResources
         }
 
         /// <summary>
-        /// Makes the ribbon's source the current one.
+        /// Makes sure the ribbon has a source; the toolbar that shows it is the host's.
         /// </summary>
         public static void UpdateQatSource(string ribbonId)
         {
             GetQatSource(ribbonId);
-            CurrentRibbon = ribbonId;
         }
 
         /// <summary>
@@ -195,14 +191,15 @@ namespace Autodesk.Inventor.InvRibbonUIResources
             }
         }
 
+        /// <summary>
+        /// The undo and redo buttons' lists are shown by the host.
+        /// </summary>
         public static void SetUndoButtonStack(Tuple<string, int>[] undoStack)
         {
-            UndoStack = undoStack;
         }
 
         public static void SetRedoButtonStack(Tuple<string, int>[] redoStack)
         {
-            RedoStack = redoStack;
         }
 
         /// <summary>

@@ -1,5 +1,5 @@
-// Stand-in for the host's UI model theme manager (Autodesk.UIModel): it keeps the current colour
-// theme, which the host's other windows are drawn with.
+// Stand-in for the host's UI model theme manager (Autodesk.UIModel): it gives the colour theme to
+// the host's other windows, which are not here.
 namespace Autodesk.UIModel
 {
     public enum UIModelColorThemeType { Dark, Light }
@@ -8,11 +8,11 @@ namespace Autodesk.UIModel
     {
         public static UIMThemeManager Instance { get; } = new UIMThemeManager();
 
-        public UIModelColorThemeType CurrentTheme { get; private set; }
-
+        /// <summary>
+        /// The host's other windows take the theme; nothing here reads it back.
+        /// </summary>
         public void SetCurrentTheme(UIModelColorThemeType theme)
         {
-            CurrentTheme = theme;
         }
     }
 }
