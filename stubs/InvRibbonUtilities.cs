@@ -104,23 +104,19 @@ namespace Autodesk.Inventor.InvRibbonUIResources
     }
 
     /// <summary>
-    /// What the Quick Access Toolbar keeps between sessions: the current ribbon, and the ribbons
-    /// whose separators are checked when they load.
+    /// What the Quick Access Toolbar keeps between sessions: the current ribbon. The check of a
+    /// ribbon's separators when it loads is the host's toolbar's.
     /// </summary>
     public class QATPersistentSource
     {
-        private readonly HashSet<string> m_ribbonsToCheck = new HashSet<string>();
-
         public string CurrentRibbon { get; set; }
 
         public void CheckForSeparators(string ribbonId)
         {
-            m_ribbonsToCheck.Add(ribbonId);
         }
 
         public void RemoveCheckForSeparators(string ribbonId)
         {
-            m_ribbonsToCheck.Remove(ribbonId);
         }
     }
 

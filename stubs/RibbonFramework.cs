@@ -39,7 +39,6 @@ namespace Autodesk.Windows
     public static class ComponentManager
     {
         private static InfoToolbar s_infoCenterToolBar = null;
-        private static readonly List<object> s_persistentSources = new List<object>();
 
         public static event PropertyChangedEventHandler PropertyChanged;
 
@@ -64,17 +63,15 @@ namespace Autodesk.Windows
             }
         }
 
+        /// <summary>
+        /// Saving and restoring the registered sources is the host's.
+        /// </summary>
         public static void AddPersistentObjectSource(object source)
         {
-            if (!s_persistentSources.Contains(source))
-            {
-                s_persistentSources.Add(source);
-            }
         }
 
         public static void RemovePersistentObjectSource(object source)
         {
-            s_persistentSources.Remove(source);
         }
 
         /// <summary>
