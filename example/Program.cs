@@ -4,11 +4,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
+using System.Windows.Controls;
 using Autodesk.Inventor.InvAIRLookContent;
 using Autodesk.Inventor.InvIPC;
 using Autodesk.Inventor.InvRibbonUIResources;
 using Autodesk.Ribbon.FlowRibbon;
 using Autodesk.Windows;
+using Autodesk.Windows.ToolBars;
 
 namespace RibbonPageExample
 {
@@ -146,7 +148,18 @@ namespace RibbonPageExample
             string version = typeof(Program).Assembly.GetName().Version.ToString();
             ExampleMessages messages = new ExampleMessages(version, args.Contains("--debug-tab") ? new[] { 2 } : new int[0]);
             ExamplePage page = new ExamplePage(messages);
-            Window window = new Window { Title = "Ribbon page example", Width = 800, Height = 200, Content = page };
+
+            // The application's frame creates the InfoCenter toolbar once the page's static set-up
+            // listens for it; the set-up then hides two of its buttons and wires the Exchange
+            // button and the licensing slot.
+            InfoToolbar toolbar = new InfoToolbar();
+            ComponentManager.InfoCenterToolBar = toolbar;
+
+            DockPanel content = new DockPanel();
+            DockPanel.SetDock(toolbar, Dock.Top);
+            content.Children.Add(toolbar);
+            content.Children.Add(page);
+            Window window = new Window { Title = "Ribbon page example", Width = 800, Height = 200, Content = content };
 
             // The customization puts the Extrude command on the Part ribbon's Quick Access Toolbar.
             page.InitializeRibbonContent("<RibbonCustomization Version=\"" + version + "\"><QAT Ribbon=\"Part\"><Item Id=\"PartExtrudeCmd\"/></QAT></RibbonCustomization>");

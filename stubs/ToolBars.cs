@@ -1,6 +1,7 @@
 // Stand-in for the host's InfoCenter toolbar (Autodesk.Windows.ToolBars), its sign-in button
 // (Autodesk.Private.Windows.ToolBars) and its search box (Autodesk.Internal.InfoCenter). The
-// toolbar holds one RibbonItemControl per item; the host's toolbar also draws and signs in.
+// toolbar holds the framework's own buttons and the sign-in button, one RibbonItemControl per
+// item; the host's toolbar also draws and signs in.
 using System.Collections.Specialized;
 using System.Windows.Controls;
 using System.Windows.Media;
@@ -10,7 +11,9 @@ using Autodesk.Windows;
 namespace Autodesk.Windows.ToolBars
 {
     /// <summary>
-    /// The InfoCenter toolbar: a row of item controls, one per item, the sign-in button among them.
+    /// The InfoCenter toolbar: a row of item controls, one per item. The framework's own buttons
+    /// (communication center, favorites, Exchange and the licensing slot) and the sign-in button
+    /// are among them.
     /// </summary>
     public class InfoToolbar : StackPanel
     {
@@ -18,6 +21,10 @@ namespace Autodesk.Windows.ToolBars
         {
             Orientation = Orientation.Horizontal;
             Items.CollectionChanged += Items_CollectionChanged;
+            Items.Add(new RibbonButton { Id = "ID_IC_CommunicationCenterButton" });
+            Items.Add(new RibbonButton { Id = "ID_IC_FavoritesButton" });
+            Items.Add(new RibbonButton { Id = "ID_IC_ExchangeButton" });
+            Items.Add(new RibbonButton { Id = "ID_IC_ClicUIButton" });
             Items.Add(WebServicesLoginButton);
         }
 
