@@ -257,9 +257,17 @@ namespace Autodesk.Inventor.InvAIRLookContent
                 {
                     cliccontrol.mText.FontWeight = System.Windows.FontWeights.Bold;
                 }
+                else
+                {
+                    cliccontrol.mText.FontWeight = System.Windows.FontWeights.Normal;
+                }
                 if (temporalUi.Style.FontItalic)
                 {
                     cliccontrol.mText.FontStyle = System.Windows.FontStyles.Italic;
+                }
+                else
+                {
+                    cliccontrol.mText.FontStyle = System.Windows.FontStyles.Normal;
                 }
 
                 cliccontrol.mText.Text = temporalUi.Text;
@@ -1452,7 +1460,7 @@ namespace Autodesk.Inventor.InvAIRLookContent
 
                     if ((item as RibbonMenuItem).HasItems)
                     {
-                        menuItems.Clear();
+                        itemMenu.Items.Clear();
                     }
 
                     itemToRemove = itemMenu;
