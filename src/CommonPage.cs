@@ -125,15 +125,15 @@ namespace Autodesk.Inventor.InvAIRLookContent
             set
             {
                 _clicUiInstance = value;
-                var ins = CommonPage.ClicUiHandler.ClicUiHandlerInstance;
+                var clicUiHandler = CommonPage.ClicUiHandler.ClicUiHandlerInstance;
 
                 if (_clicUiInstance != null)
                 {                   
-                    if (ins != null)
+                    if (clicUiHandler != null)
                     {
                         // Every assignment of a non-null instance subscribes the handler again,
                         // and nothing here unsubscribes from a previously assigned instance.
-                        _clicUiInstance.ClicUiDisplay += new ClicUiDisplayHandler(ins.ClicControl_ClicUiDisplay);
+                        _clicUiInstance.ClicUiDisplay += new ClicUiDisplayHandler(clicUiHandler.ClicControl_ClicUiDisplay);
                     }
                 }
             }
@@ -628,9 +628,9 @@ namespace Autodesk.Inventor.InvAIRLookContent
 
         private static void ComponentManager_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            InfoToolbar b = ComponentManager.InfoCenterToolBar;
+            InfoToolbar toolbar = ComponentManager.InfoCenterToolBar;
 
-            if (b == null)
+            if (toolbar == null)
             {
                 return;
             }
@@ -639,20 +639,20 @@ namespace Autodesk.Inventor.InvAIRLookContent
             // so the button setup below runs once.
             ComponentManager.PropertyChanged -= ComponentManager_PropertyChanged;
 
-            List<RibbonButton> buttons = b.Items.OfType<RibbonButton>().ToList();
+            List<RibbonButton> buttons = toolbar.Items.OfType<RibbonButton>().ToList();
 
-            var MoneyMarketToolExtensionButton = buttons.FirstOrDefault(b => b.Id == "ID_IC_CommunicationCenterButton");
+            var CommunicationCenterToolBarButton = buttons.FirstOrDefault(b => b.Id == "ID_IC_CommunicationCenterButton");
             
-            if (MoneyMarketToolExtensionButton != null)
+            if (CommunicationCenterToolBarButton != null)
             {
-                MoneyMarketToolExtensionButton.IsVisible = false;
+                CommunicationCenterToolBarButton.IsVisible = false;
             }
 
-            var UplogdToolBarButton = buttons.FirstOrDefault(b => b.Id == "ID_IC_FavoritesButton");
+            var FavoritesToolBarButton = buttons.FirstOrDefault(b => b.Id == "ID_IC_FavoritesButton");
 
-            if (UplogdToolBarButton != null)
+            if (FavoritesToolBarButton != null)
             {
-                UplogdToolBarButton.IsVisible = false;
+                FavoritesToolBarButton.IsVisible = false;
             }
 
             var ExchangeAppsToolBarButton = buttons.FirstOrDefault(b => b.Id == "ID_IC_ExchangeButton");
@@ -662,12 +662,12 @@ namespace Autodesk.Inventor.InvAIRLookContent
                 ExchangeAppsToolBarButton.CommandHandler = new ExchangeCommand();
             }
 
-            var clicuiclut = CommonPage.ClicUiHandler.ClicUiHandlerInstance;
+            var clicUiHandler = CommonPage.ClicUiHandler.ClicUiHandlerInstance;
 
-            if (clicuiclut != null)
-                {
-                    clicuiclut.Initialize();
-                }
+            if (clicUiHandler != null)
+            {
+                clicUiHandler.Initialize();
+            }
         }
 
         private static bool _InitializeHighlightNewManager()
@@ -1609,11 +1609,11 @@ namespace Autodesk.Inventor.InvAIRLookContent
             // afterwards, bracketing the image reload.
             FlowRibbonControl.SetFlowParameters(FlowRibbonControl.GetRibbonAppearance(), true);
 
-            var currenttheme = FlowRibbonControl.CurrentRibbon();
+            var currentRibbon = FlowRibbonControl.CurrentRibbon();
 
             // Button images are reloaded only when the theme type actually changed and a current
             // ribbon exists.
-            if (oldTheme != InvThemeManager.Instance.CurrentThemeType && currenttheme!=null)
+            if (oldTheme != InvThemeManager.Instance.CurrentThemeType && currentRibbon!=null)
             {
                 InvFlowRibbonUtil.ReLoadButtonImages();
             }
