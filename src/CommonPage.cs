@@ -731,9 +731,9 @@ namespace Autodesk.Inventor.InvAIRLookContent
                 // Add the Ribbon into our global Ribbons collection list for 'GetOrCreateRibbon'.
                 // The GetOrCreateRibbon function is basically a .ActiveRibbon, but works for all environments.
                 FlowRibbonControl.Ribbons().Add(ribbon);
-                // The cast to FlowRibbonControl selects the base Id, which is the key used by
-                // GetRibbon, SwitchRibbon and the file name in GetRibbonFileName.
-                RibbonDictionary.Add(((FlowRibbonControl)ribbon).Id, ribbon);
+                // The ribbon's Id is the key used by GetRibbon, SwitchRibbon and the file name in
+                // GetRibbonFileName.
+                RibbonDictionary.Add(ribbon.Id, ribbon);
 
                 LoadRibbon(ribbon, customizeDocument);    // Load up our real content for this ribbon.
 
@@ -1232,14 +1232,14 @@ namespace Autodesk.Inventor.InvAIRLookContent
             if (ActiveRibbon != null)
                 return ActiveRibbon.ActualWidth;
             // With no active ribbon the width is reported as 0.
-            return (double)0;
+            return 0;
         }
 
         public double GetRibbonHeight()
         {
             if (ActiveRibbon != null)
                 return ActiveRibbon.ActualHeight;
-            return (double)0;
+            return 0;
         }
 
         public virtual void LoadFileBrowserOptions(Int32 appMenuDocIconSize, Int32 appMenuDocListOrder)
@@ -1291,7 +1291,7 @@ namespace Autodesk.Inventor.InvAIRLookContent
             }
 
             // Is the uid an id of a tab in the current ribbon? 
-            RibbonTab to_be_activated = ActiveRibbon.FindTab(tabUid) as RibbonTab;
+            RibbonTab to_be_activated = ActiveRibbon.FindTab(tabUid);
 
             if (to_be_activated != null)
             {
@@ -1398,7 +1398,7 @@ namespace Autodesk.Inventor.InvAIRLookContent
         {
             foreach (FlowRibbonControl ribbon in FlowRibbonControl.Ribbons())
             {
-                foreach (RibbonTab tab in ((RibbonControl)ribbon).Tabs)
+                foreach (RibbonTab tab in ribbon.Tabs)
                 {
                     // The match ignores case, and the method stops at the first InvFlowRibbonTab
                     // that matches in any ribbon. Tabs with the same id in later ribbons keep
@@ -1458,7 +1458,7 @@ namespace Autodesk.Inventor.InvAIRLookContent
                 {
                     RibbonMenuItem itemMenu = item as RibbonMenuItem;
 
-                    if ((item as RibbonMenuItem).HasItems)
+                    if (itemMenu.HasItems)
                     {
                         itemMenu.Items.Clear();
                     }
@@ -1858,11 +1858,9 @@ namespace Autodesk.Inventor.InvAIRLookContent
         {
             try
             {
-                FlowRibbonControl ribbon = null;
-
                 // First throws when no ribbon matches, and so does a null ribbonId. The catch
                 // swallows the exception and leaves tabIds and tabNames as the caller passed them.
-                ribbon = FlowRibbonControl.Ribbons().First(x => ribbonId.Equals(x.Id, StringComparison.OrdinalIgnoreCase));
+                FlowRibbonControl ribbon = FlowRibbonControl.Ribbons().First(x => ribbonId.Equals(x.Id, StringComparison.OrdinalIgnoreCase));
 
                 if (ribbon != null)
                 {
@@ -2229,7 +2227,7 @@ namespace Autodesk.Inventor.InvAIRLookContent
 
             foreach (FlowRibbonControl frc in FlowRibbonControl.Ribbons())
             {
-                foreach (InvFlowRibbonTab tab in ((RibbonControl)frc).Tabs.OfType<InvFlowRibbonTab>())
+                foreach (InvFlowRibbonTab tab in frc.Tabs.OfType<InvFlowRibbonTab>())
                 {
                     InvFlowRibbonCustomPanel panel = tab.GetCustomizedUserPanel();
                     // Only tabs with a customized user panel whose source is a flow panel source
@@ -2878,8 +2876,7 @@ namespace Autodesk.Inventor.InvAIRLookContent
                                 }
                                 else
                                 {
-                                    bool isMerge = invTab.IsMergedContextualTab;
-                                    CommonPageHost.ActiveRibbon.ShowContextualTab(invTab, isMerge, false);
+                                    CommonPageHost.ActiveRibbon.ShowContextualTab(invTab, invTab.IsMergedContextualTab, false);
                                     if (!invTab.IsMergedContextualTab)
                                     {
                                         CommonPageHost.ActiveRibbon.ActiveTab = invTab;
@@ -3197,10 +3194,10 @@ namespace Autodesk.Inventor.InvAIRLookContent
             // MRU Header Icons
             String path = InvThemeManager.Instance.GetThemeImagePath(false) + "AppMenu/";
             
-            ComponentManager.CurrentTheme.ApplicationMenu.RecentDocumentImage = InvFlowRibbonUtil.Image(path + "App_Menu_Recent_Documents.png");;
-            ComponentManager.CurrentTheme.ApplicationMenu.OpenDocumentImage = InvFlowRibbonUtil.Image(path + "App_Menu_Open_Documents.png");;
-            ComponentManager.CurrentTheme.ApplicationMenu.PinnedImage = InvFlowRibbonUtil.Image(path + "App_menu_Pinned.png");;
-            ComponentManager.CurrentTheme.ApplicationMenu.UnpinnedImage = InvFlowRibbonUtil.Image(path + "App_menu_Unpinned.png");;
+            ComponentManager.CurrentTheme.ApplicationMenu.RecentDocumentImage = InvFlowRibbonUtil.Image(path + "App_Menu_Recent_Documents.png");
+            ComponentManager.CurrentTheme.ApplicationMenu.OpenDocumentImage = InvFlowRibbonUtil.Image(path + "App_Menu_Open_Documents.png");
+            ComponentManager.CurrentTheme.ApplicationMenu.PinnedImage = InvFlowRibbonUtil.Image(path + "App_menu_Pinned.png");
+            ComponentManager.CurrentTheme.ApplicationMenu.UnpinnedImage = InvFlowRibbonUtil.Image(path + "App_menu_Unpinned.png");
             ComponentManager.CurrentTheme.ApplicationMenu.ViewImage = InvFlowRibbonUtil.Image(path + "App_Menu_Preview_Size.png");
         }
 
